@@ -7,7 +7,6 @@ namespace System.Workflow.ComponentModel
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Runtime.CompilerServices;
-    using System.Workflow.Activities;
     using System.Workflow.Runtime;
 
     public sealed class DependencyProperty
